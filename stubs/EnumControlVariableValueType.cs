@@ -1,0 +1,10 @@
+// Stand-in for the control-variable project model library.
+namespace Vector.ITE.Models.Parameter.ControlVariables.ProjectModel.Entities
+{
+    public enum EnumControlVariableValueType
+    {
+        Int,
+        Double,
+        String,
+    }
+}
