@@ -148,12 +148,12 @@ namespace Vector.CANoe.NodeLayer.Configuration.Persistency
                 NodeLayer oNodeLayer;
                 if (!oNodeLayers.Contains(sNodeLayerName))
                 {
-                    // An unknown layer name yields a legacy layer so its values are kept. It is
-                    // not added to oNodeLayers here, and it gets a configuration that throws if
-                    // used.
+                    // An unknown layer name yields a legacy layer, added to oNodeLayers so its
+                    // values are kept. It gets a configuration that throws if used.
                     oNodeLayer = new NodeLayer(oNodeLayers.ParentApplication, null, sNodeLayerName, 
                         new NotImplementedConfigurationInterfaceForLeagacyNodeLayer(), 0);
                     oNodeLayer.Legacy = true;
+                    oNodeLayers.Add(oNodeLayer);
                 }
                 else{
                     oNodeLayer = oNodeLayers[sNodeLayerName];
@@ -216,7 +216,7 @@ namespace Vector.CANoe.NodeLayer.Configuration.Persistency
                             string[] sEnumTypeParameters = oControlVariable.ValueTable.Entries[0].Text.Split(new string[] { ", " }, StringSplitOptions.RemoveEmptyEntries);
                             AssemblyName oAssemblyName = new AssemblyName(sEnumTypeParameters[1]);
                             oAssemblyName.Version = new Version(sEnumTypeParameters[2].Split('=')[1]);
-                            AssemblyBuilder oAssemblyBuilder = AppDomain.CurrentDomain.DefineDynamicAssembly(oAssemblyName, AssemblyBuilderAccess.ReflectionOnly);
+                            AssemblyBuilder oAssemblyBuilder = AppDomain.CurrentDomain.DefineDynamicAssembly(oAssemblyName, AssemblyBuilderAccess.Run);
                             ModuleBuilder oModuleBuilder = oAssemblyBuilder.DefineDynamicModule(oAssemblyName.Name);
                             EnumBuilder enumBuilder = oModuleBuilder.DefineEnum(sEnumTypeParameters[0], TypeAttributes.Public, typeof(int));
                             oEnumType = enumBuilder.CreateType();

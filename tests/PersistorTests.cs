@@ -137,10 +137,10 @@ namespace Vector.CANoe.NodeLayer.Configuration.Persistency
 
             Load(Save(oSavedLayers)).MergeWithLoaded(oLayers);
 
-            Assert.Single(oLayers);
+            Assert.True(oLayers["Removed"].Legacy);
             Assert.Equal(new[] { false, true }, oLayers["Engine"].Networks[0].Nodes[0].Parameters.Select(o => o.Legacy));
             Assert.True(oLayers["Engine"].ParameterGroups.Single().Parameters.Single().Legacy);
-            Assert.Equal(new[] { "Kept@NodeLayers::Engine", "Wire@NodeLayers::Engine::Gone", "Count@NodeLayers::Engine::Bus::Gateway" },
+            Assert.Equal(new[] { "Kept@NodeLayers::Engine", "Wire@NodeLayers::Engine::Gone", "Count@NodeLayers::Engine::Bus::Gateway", "Lost@NodeLayers::Removed" },
                 Parse(Save(oLayers)).Select(o => o.Name + "@" + o.Namespace));
         }
 
