@@ -42,8 +42,8 @@ namespace Vector.CANoe.NodeLayer.Configuration.Persistency
                     Write(oECU, oWriteMode);
                 }
             }
-            ModelWriter mcModelWriter = new ModelWriter(moProjectModel);
-            return mcModelWriter.WriteControlVariableProjectModelToString();
+            ModelWriter oModelWriter = new ModelWriter(moProjectModel);
+            return oModelWriter.WriteControlVariableProjectModelToString();
         }
 
         void Write(ParameterHolder holder, WriteMode oWriteMode)
@@ -138,8 +138,8 @@ namespace Vector.CANoe.NodeLayer.Configuration.Persistency
         public NodeLayers Read(string oString, NodeLayers oNodeLayers)
         {
             CreateNewProjectModelWithNewControlVariables();
-            ModelReader mcModelReader = new ModelReader(moProjectModel);
-            mcModelReader.LoadFromString(oString);
+            ModelReader oModelReader = new ModelReader(moProjectModel);
+            oModelReader.LoadFromString(oString);
             foreach (ControlVariable oControlVariable in moProjectModel.ProjectControlVariables.ControlVariables)
             {
                 // The second part of the namespace is taken as the node layer name; a namespace
