@@ -200,10 +200,9 @@ namespace Vector.CANoe.NodeLayer.Configuration.Persistency
                     
                         if (oNodeLayer.Assembly != null)
                         {
-                            Assembly oCurrentAssembly = oNodeLayer.Assembly;
                             // The type is first looked up in the layer's own assembly by type name
                             // alone, the part before the first comma.
-                            oEnumType = oCurrentAssembly.GetType(oControlVariable.ValueTable.Entries[0].Text.Split(',')[0]);
+                            oEnumType = oNodeLayer.Assembly.GetType(oControlVariable.ValueTable.Entries[0].Text.Split(',')[0]);
                         }
                         if (oEnumType == null)
                         {
